@@ -197,5 +197,10 @@ namespace CustomControlsNameSpace
         public static Int32 ButtonPaddingInternal = 20;
         public static Int32 ButtonPaddingExternal = 20;
         #endregion
+
+        /// <summary>
+        /// The shared string tables, read once for the culture current when first used.
+        /// </summary>
+        public static Localization localization = new Localization();
     }
 }

@@ -69,9 +69,9 @@ namespace CustomControlsNameSpace
 
             // Width is max(text + 2 × internal padding, minimum). With padding 20 and minimum 100,
             // a 70-pixel caption gives 110 and a 40-pixel caption gives 100.
-            Int32 FirstButtonWidth = Math.Max((Int32)(FirstTextSize.Width + (2 * Utils.ButtonPaddingInternal)), Utils.ButtonWidthMin);
-            Int32 SecondButtonWidth = Math.Max((Int32)(SecondTextSize.Width + (2 * Utils.ButtonPaddingInternal)), Utils.ButtonWidthMin);
-            Int32 ThirdButtonWidth = Math.Max((Int32)(ThirdTextSize.Width + (2 * Utils.ButtonPaddingInternal)), Utils.ButtonWidthMin);
+            Int32 FirstButtonWidth = Math.Max((Int32)(FirstTextSize.Width + (2 * ApplicationUtils.ButtonPaddingInternal)), ApplicationUtils.ButtonWidthMin);
+            Int32 SecondButtonWidth = Math.Max((Int32)(SecondTextSize.Width + (2 * ApplicationUtils.ButtonPaddingInternal)), ApplicationUtils.ButtonWidthMin);
+            Int32 ThirdButtonWidth = Math.Max((Int32)(ThirdTextSize.Width + (2 * ApplicationUtils.ButtonPaddingInternal)), ApplicationUtils.ButtonWidthMin);
             switch (Buttons)
             {
                 // With no buttons, the dialog closes itself as soon as it loses activation.
@@ -88,7 +88,7 @@ namespace CustomControlsNameSpace
                     // them. The dialog is at least 400 wide, and the spare width goes into adderX,
                     // pushing the row right. Example: one 100-wide button with padding 20 gives
                     // 140, a 400-wide dialog, adderX 260 and the button at x=280.
-                    Int32 ButtonsWidth = FirstButtonWidth + (Utils.ButtonPaddingExternal * 2);
+                    Int32 ButtonsWidth = FirstButtonWidth + (ApplicationUtils.ButtonPaddingExternal * 2);
 
                     Int32 newWidth = Math.Max(400, ButtonsWidth);
                     Int32 adderX = newWidth - ButtonsWidth;
@@ -98,8 +98,8 @@ namespace CustomControlsNameSpace
                     Dlg.lblText.MaximumSize = new Size(Math.Max(400, ButtonsWidth) - 20, 115);
                     Dlg.lblText.Size = new Size(Math.Max(400, ButtonsWidth) - 20, 115);
 
-                    Dlg.bttOk.Size = new Size(FirstButtonWidth, Utils.ButtonHeight);
-                    Dlg.bttOk.Location = new Point(adderX + Utils.ButtonPaddingExternal, 160);
+                    Dlg.bttOk.Size = new Size(FirstButtonWidth, ApplicationUtils.ButtonHeight);
+                    Dlg.bttOk.Location = new Point(adderX + ApplicationUtils.ButtonPaddingExternal, 160);
                     Dlg.bttYes.Visible = false;
                     Dlg.bttNo.Visible = false;
                     Dlg.bttCancel.Visible = false;
@@ -112,7 +112,7 @@ namespace CustomControlsNameSpace
 
                     break;
                 case eDialogButtons.OKCancel:
-                    ButtonsWidth = FirstButtonWidth + SecondButtonWidth + (Utils.ButtonPaddingExternal * 3);
+                    ButtonsWidth = FirstButtonWidth + SecondButtonWidth + (ApplicationUtils.ButtonPaddingExternal * 3);
                     
                     newWidth = Math.Max(400, ButtonsWidth);
                     adderX = newWidth - ButtonsWidth;
@@ -121,11 +121,11 @@ namespace CustomControlsNameSpace
                     Dlg.lblText.MaximumSize = new Size(Math.Max(400, ButtonsWidth) - 20, 115);
                     Dlg.lblText.Size = new Size(Math.Max(400, ButtonsWidth) - 20, 115);
 
-                    Dlg.bttOk.Size = new Size(FirstButtonWidth, Utils.ButtonHeight);
-                    Dlg.bttOk.Location = new Point(adderX + Utils.ButtonPaddingExternal, 160);
-                    Dlg.bttCancel.Size = new Size(SecondButtonWidth, Utils.ButtonHeight);
+                    Dlg.bttOk.Size = new Size(FirstButtonWidth, ApplicationUtils.ButtonHeight);
+                    Dlg.bttOk.Location = new Point(adderX + ApplicationUtils.ButtonPaddingExternal, 160);
+                    Dlg.bttCancel.Size = new Size(SecondButtonWidth, ApplicationUtils.ButtonHeight);
                     // Starts after the first button plus one padding gap.
-                    Dlg.bttCancel.Location = new Point(adderX + Utils.ButtonPaddingExternal + FirstButtonWidth + Utils.ButtonPaddingExternal, 160);
+                    Dlg.bttCancel.Location = new Point(adderX + ApplicationUtils.ButtonPaddingExternal + FirstButtonWidth + ApplicationUtils.ButtonPaddingExternal, 160);
                     Dlg.bttYes.Visible = false;
                     Dlg.bttNo.Visible = false;
                     if (FirstButtonText.Equals(""))
@@ -142,7 +142,7 @@ namespace CustomControlsNameSpace
 
 
                 case eDialogButtons.YesNo:
-                    ButtonsWidth = FirstButtonWidth + SecondButtonWidth + (Utils.ButtonPaddingExternal * 3);
+                    ButtonsWidth = FirstButtonWidth + SecondButtonWidth + (ApplicationUtils.ButtonPaddingExternal * 3);
                     
                     newWidth = Math.Max(400, ButtonsWidth);
                     adderX = newWidth - ButtonsWidth;
@@ -152,10 +152,10 @@ namespace CustomControlsNameSpace
                     Dlg.lblText.Size = new Size(Math.Max(400, ButtonsWidth) - 20, 115);
 
                     // Yes and No take the first and second measured widths.
-                    Dlg.bttYes.Size = new Size(FirstButtonWidth, Utils.ButtonHeight);
-                    Dlg.bttYes.Location = new Point(adderX + Utils.ButtonPaddingExternal, 160);
-                    Dlg.bttNo.Size = new Size(SecondButtonWidth, Utils.ButtonHeight);
-                    Dlg.bttNo.Location = new Point(adderX + Utils.ButtonPaddingExternal + FirstButtonWidth + Utils.ButtonPaddingExternal, 160);
+                    Dlg.bttYes.Size = new Size(FirstButtonWidth, ApplicationUtils.ButtonHeight);
+                    Dlg.bttYes.Location = new Point(adderX + ApplicationUtils.ButtonPaddingExternal, 160);
+                    Dlg.bttNo.Size = new Size(SecondButtonWidth, ApplicationUtils.ButtonHeight);
+                    Dlg.bttNo.Location = new Point(adderX + ApplicationUtils.ButtonPaddingExternal + FirstButtonWidth + ApplicationUtils.ButtonPaddingExternal, 160);
                     Dlg.bttOk.Visible = false;
                     Dlg.bttCancel.Visible = false;
                     if (FirstButtonText.Equals(""))
@@ -171,7 +171,7 @@ namespace CustomControlsNameSpace
                     break;
                 case eDialogButtons.YesNoCancel:
                     // Three buttons need four padding gaps.
-                    ButtonsWidth = FirstButtonWidth + SecondButtonWidth + ThirdButtonWidth + (Utils.ButtonPaddingExternal * 4);
+                    ButtonsWidth = FirstButtonWidth + SecondButtonWidth + ThirdButtonWidth + (ApplicationUtils.ButtonPaddingExternal * 4);
                     
 
                     newWidth = Math.Max(400, ButtonsWidth);
@@ -181,13 +181,13 @@ namespace CustomControlsNameSpace
                     Dlg.lblText.MaximumSize = new Size(Math.Max(400, ButtonsWidth) - 20, 115);
                     Dlg.lblText.Size = new Size(Math.Max(400, ButtonsWidth) - 20, 115);
 
-                    Dlg.bttYes.Size = new Size(FirstButtonWidth, Utils.ButtonHeight);
-                    Dlg.bttYes.Location = new Point(adderX + Utils.ButtonPaddingExternal, 160);
-                    Dlg.bttNo.Size = new Size(SecondButtonWidth, Utils.ButtonHeight);
-                    Dlg.bttNo.Location = new Point(adderX + Utils.ButtonPaddingExternal + FirstButtonWidth + Utils.ButtonPaddingExternal, 160);
-                    Dlg.bttCancel.Size = new Size(ThirdButtonWidth, Utils.ButtonHeight);
+                    Dlg.bttYes.Size = new Size(FirstButtonWidth, ApplicationUtils.ButtonHeight);
+                    Dlg.bttYes.Location = new Point(adderX + ApplicationUtils.ButtonPaddingExternal, 160);
+                    Dlg.bttNo.Size = new Size(SecondButtonWidth, ApplicationUtils.ButtonHeight);
+                    Dlg.bttNo.Location = new Point(adderX + ApplicationUtils.ButtonPaddingExternal + FirstButtonWidth + ApplicationUtils.ButtonPaddingExternal, 160);
+                    Dlg.bttCancel.Size = new Size(ThirdButtonWidth, ApplicationUtils.ButtonHeight);
                     // x = adderX + 3 × padding + first width + second width.
-                    Dlg.bttCancel.Location = new Point(adderX + Utils.ButtonPaddingExternal + FirstButtonWidth + Utils.ButtonPaddingExternal + SecondButtonWidth + Utils.ButtonPaddingExternal, 160);
+                    Dlg.bttCancel.Location = new Point(adderX + ApplicationUtils.ButtonPaddingExternal + FirstButtonWidth + ApplicationUtils.ButtonPaddingExternal + SecondButtonWidth + ApplicationUtils.ButtonPaddingExternal, 160);
                     // Cancel stays visible here as the third button.
                     Dlg.bttOk.Visible = false;
                     if (FirstButtonText.Equals(""))

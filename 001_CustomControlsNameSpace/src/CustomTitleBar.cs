@@ -170,14 +170,14 @@ namespace CustomControlsNameSpace
                         // A localized state in parentheses, such as " (Pause)", is kept whole and
                         // only the text before it is shortened. For example, "Long title (Pause)"
                         // becomes "Long ti... (Pause)".
-                        if (captionDisplay.IndexOf(" (" + Utils.localization.getString("SHARINGWINDOW_TITLESTATE", "Pause") + ")") >= 0)
+                        if (captionDisplay.IndexOf(" (" + ApplicationUtils.localization.getString("SHARINGWINDOW_TITLESTATE", "Pause") + ")") >= 0)
                         {
-                            preffix = " (" + Utils.localization.getString("SHARINGWINDOW_TITLESTATE", "Pause") + ")";
+                            preffix = " (" + ApplicationUtils.localization.getString("SHARINGWINDOW_TITLESTATE", "Pause") + ")";
                             temp = temp.Replace(preffix, "");
                         }
-                        else if (captionDisplay.IndexOf(" (" + Utils.localization.getString("PRESENTERWINDOW_TITLESTATE", "Pause") + ")") >= 0)
+                        else if (captionDisplay.IndexOf(" (" + ApplicationUtils.localization.getString("PRESENTERWINDOW_TITLESTATE", "Pause") + ")") >= 0)
                         {
-                            preffix = " (" + Utils.localization.getString("PRESENTERWINDOW_TITLESTATE", "Pause") + ")";
+                            preffix = " (" + ApplicationUtils.localization.getString("PRESENTERWINDOW_TITLESTATE", "Pause") + ")";
                             temp = temp.Replace(preffix, "");
                         }
                         // Each pass drops one more character and measures again. Once the base
