@@ -77,3 +77,52 @@ namespace AudioPolicyConfig
 		}
 	}
 }
+
+/// <summary>
+/// Finds the virtual device's audio endpoints through NAudio's Core Audio wrappers
+/// </summary>
+internal static class AudioMgmt
+{
+	/// <summary>
+	/// Name of the virtual device's endpoints, the device of Devcon's ROOT\RalbeVex
+	/// </summary>
+	private const string deviceName = "RalbeVex";
+
+	/// <summary>
+	/// Gets the virtual device's endpoint for the flow, in any state
+	/// </summary>
+	/// <param name="flow">Render or Capture</param>
+	/// <param name="logFn">Log function</param>
+	/// <returns>The endpoint, or null when there is none or Core Audio fails</returns>
+	public static MMDevice GetInstance(DataFlow flow, Action<string> logFn)
+	{
+		try
+		{
+			MMDeviceEnumerator enumerator = new MMDeviceEnumerator();
+
+			foreach (MMDevice device in enumerator.EnumerateAudioEndPoints(flow, DeviceState.All))
+			{
+				if (device.DeviceFriendlyName == deviceName)
+				{
+					return device;
+				}
+			}
+
+			logFn($"[AudioMgmt GetInstance] No {flow} endpoint of {deviceName} found");
+		}
+		catch (Exception ex)
+		{
+			logFn($"[AudioMgmt GetInstance] Core Audio failed for {flow}: {ex.Message}");
+		}
+
+		return null;
+	}
+
+	/// <summary>
+	/// True while the endpoint carries sound
+	/// </summary>
+	public static bool IsPlayingAudio(MMDevice device, Action<string> logFn)
+	{
+		return device.AudioMeterInformation.MasterPeakValue > 0;
+	}
+}
