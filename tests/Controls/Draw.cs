@@ -1,10 +1,13 @@
+using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace Tests.Controls
 {
     /// <summary>
-    /// Helpers that paint a control into a bitmap and host it on a shown, borderless form.
+    /// Helpers that paint a control into a bitmap, host it on a shown, borderless form, and raise
+    /// its input events as Windows Forms does.
     /// </summary>
     internal static class Draw
     {
@@ -22,6 +25,33 @@ namespace Tests.Controls
             form.Show();
             Application.DoEvents();
             return form;
+        }
+
+        /// <summary>
+        /// Calls the control's protected handler, such as OnMouseDown, which raises its event.
+        /// </summary>
+        public static void Raise(Control control, string handler, EventArgs args)
+        {
+            typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { args.GetType() }, null).Invoke(control, new object[] { args });
+        }
+
+        /// <summary>
+        /// Handles the form's messages until the condition holds or three seconds have passed.
+        /// </summary>
+        public static bool Until(Func<bool> condition)
+        {
+            DateTime start = DateTime.Now;
+            while (!condition() && DateTime.Now - start < TimeSpan.FromSeconds(3))
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return condition();
+        }
+
+        public static MouseEventArgs Left(int x, int y)
+        {
+            return new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
         }
 
         public static bool Same(Color expected, Color actual)

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using CustomControlsNameSpace;
@@ -62,6 +63,55 @@ namespace Tests.Controls
                 int[] extent = CaptionExtent(bar);
                 Assert.InRange(extent[0], 39, 45);
                 Assert.InRange(extent[1], 150, 39 + 211);
+            }
+        }
+
+        private static void Click(CustomTitleBar bar, string button)
+        {
+            Draw.Raise(bar.Controls[button], "OnClick", EventArgs.Empty);
+        }
+
+        // Mono reports a window that its window manager maximised as Normal: the states are read from
+        // a form that is not shown yet, which keeps the state last set.
+        [Fact]
+        public void ButtonsMinimiseMaximiseAndCloseTheHostForm()
+        {
+            CustomTitleBar bar = new CustomTitleBar(400, "Caption", CustomTitleBar.VisibleButtons.MinimizeMaximizeClose);
+            using (Form form = new Form { Name = "SessionWindow" })
+            {
+                form.Controls.Add(bar);
+                bool closeEvent = false;
+                bar.TitleBarCloseEvent += (sender, e) => closeEvent = true;
+                Click(bar, "pbMaximize");
+                Assert.Equal(FormWindowState.Maximized, form.WindowState);
+                Click(bar, "pbMinimize");
+                Assert.Equal(FormWindowState.Minimized, form.WindowState);
+                form.WindowState = FormWindowState.Normal;
+                form.Show();
+                Click(bar, "pbClose");
+                Assert.True(closeEvent);
+                Assert.True(Draw.Until(() => !form.Visible));
+            }
+        }
+
+        [Fact]
+        public void InAContainerMinimiseRestoresTheFormWhereItWas()
+        {
+            CustomTitleBar bar = new CustomTitleBar(400, "Caption", CustomTitleBar.VisibleButtons.MinimizeMaximizeClose);
+            Panel container = new Panel { Size = new Size(400, 100) };
+            container.Controls.Add(bar);
+            using (Form form = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(30, 40) })
+            {
+                form.Controls.Add(container);
+                Click(bar, "pbMaximize");
+                Assert.Equal(FormWindowState.Maximized, form.WindowState);
+                form.Location = new Point(0, 0);
+                Click(bar, "pbMinimize");
+                Assert.Equal(FormWindowState.Normal, form.WindowState);
+                Assert.Equal(new Point(30, 40), form.Location);
+                form.Show();
+                Click(bar, "pbClose");
+                Assert.True(Draw.Until(() => !form.Visible));
             }
         }
     }
