@@ -93,8 +93,7 @@ int UpdateDriverForPlugAndPlayDevices(void *hwndParent, const uint16_t *hardware
         if (state_write("devices", devices, count) != 0)
             error = ERROR_INVALID_DATA;
     }
-    if (count > 0)
-        state_free(devices, count);
+    state_free(devices, count);
     free(id);
     free(inf);
     if (rebootRequired)

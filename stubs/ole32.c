@@ -101,7 +101,7 @@ static HRESULT NotImplemented(void)
     return E_NOTIMPL;
 }
 
-/* The endpoint's record in a fresh read of the endpoints file, or NULL. */
+/* The endpoint's record in a fresh read of the endpoints file, or NULL; state_free the records. */
 static record *endpoint(const char *id, record **endpoints, int *count)
 {
     *count = state_read("endpoints", endpoints);
@@ -111,35 +111,15 @@ static record *endpoint(const char *id, record **endpoints, int *count)
     return NULL;
 }
 
-/* Reads one field of the endpoint: 0 with its value, or E_NOTFOUND. */
-static HRESULT endpoint_field(const char *id, int field, char **value)
-{
-    record *endpoints;
-    int count;
-    record *found = endpoint(id, &endpoints, &count);
-    if (found)
-        *value = strdup(found->field[field]);
-    if (count > 0)
-        state_free(endpoints, count);
-    return found ? S_OK : E_NOTFOUND;
-}
-
-static uint32_t endpoint_number(const char *id, int field)
-{
-    char *value = NULL;
-    uint32_t number = endpoint_field(id, field, &value) == S_OK ? (uint32_t)strtoul(value, NULL, 10) : 0;
-    free(value);
-    return number;
-}
-
 /* IAudioMeterInformation: GetPeakValue, GetMeteringChannelCount, GetChannelsPeakValues, QueryHardwareSupport. */
 static HRESULT GetPeakValue(object *self, float *peak)
 {
-    char *value = NULL;
-    HRESULT result = endpoint_field(self->ids[0], 4, &value);
-    *peak = result == S_OK && endpoint_number(self->ids[0], 3) == DEVICE_STATE_ACTIVE ? strtof(value, NULL) : 0;
-    free(value);
-    return result;
+    record *endpoints;
+    int count;
+    record *found = endpoint(self->ids[0], &endpoints, &count);
+    *peak = found && strtoul(found->field[3], NULL, 10) == DEVICE_STATE_ACTIVE ? strtof(found->field[4], NULL) : 0;
+    state_free(endpoints, count);
+    return found ? S_OK : E_NOTFOUND;
 }
 
 /* NAudio asks it when it wraps the meter: the meter is kept in software, no hardware support. */
@@ -168,23 +148,25 @@ static HRESULT GetAt(object *self, uint32_t index, PROPERTYKEY *key)
 
 static HRESULT GetValue(object *self, const PROPERTYKEY *key, PROPVARIANT *value)
 {
-    char *name = NULL, text[1024];
-    HRESULT result = endpoint_field(self->ids[0], 2, &name);
+    char text[1024];
+    record *endpoints;
+    int count;
+    record *found = endpoint(self->ids[0], &endpoints, &count);
     memset(value, 0, sizeof *value);
     value->vt = VT_EMPTY;
-    if (result == S_OK && memcmp(key, &keys[0], sizeof(PROPERTYKEY)) == 0)
+    if (found && memcmp(key, &keys[0], sizeof(PROPERTYKEY)) == 0)
     {
         value->vt = VT_LPWSTR;
-        value->pointer = utf8_to_utf16(name);
+        value->pointer = utf8_to_utf16(found->field[2]);
     }
-    else if (result == S_OK && memcmp(key, &keys[1], sizeof(PROPERTYKEY)) == 0)
+    else if (found && memcmp(key, &keys[1], sizeof(PROPERTYKEY)) == 0)
     {
-        snprintf(text, sizeof text, "%s (%s)", endpoint_number(self->ids[0], 1) ? "Microphone" : "Speakers", name);
+        snprintf(text, sizeof text, "%s (%s)", strcmp(found->field[1], "1") == 0 ? "Microphone" : "Speakers", found->field[2]);
         value->vt = VT_LPWSTR;
         value->pointer = utf8_to_utf16(text);
     }
-    free(name);
-    return result;
+    state_free(endpoints, count);
+    return found ? S_OK : E_NOTFOUND;
 }
 
 static void *store_vtbl[] = { QueryInterface, AddRef, Release, GetCount, GetAt, GetValue, NotImplemented, NotImplemented };
@@ -215,11 +197,12 @@ static HRESULT GetId(object *self, uint16_t **id)
 
 static HRESULT GetState(object *self, uint32_t *state)
 {
-    char *value = NULL;
-    HRESULT result = endpoint_field(self->ids[0], 3, &value);
-    *state = result == S_OK ? (uint32_t)strtoul(value, NULL, 10) : 0;
-    free(value);
-    return result;
+    record *endpoints;
+    int count;
+    record *found = endpoint(self->ids[0], &endpoints, &count);
+    *state = found ? (uint32_t)strtoul(found->field[3], NULL, 10) : 0;
+    state_free(endpoints, count);
+    return found ? S_OK : E_NOTFOUND;
 }
 
 static void *device_vtbl[] = { QueryInterface, AddRef, Release, Activate, OpenPropertyStore, GetId, GetState };
@@ -246,8 +229,7 @@ static HRESULT EnumAudioEndpoints(object *self, uint32_t flow, uint32_t stateMas
     for (int i = 0; i < count; i++)
         if ((flow == 2 || strtoul(endpoints[i].field[1], NULL, 10) == flow) && (strtoul(endpoints[i].field[3], NULL, 10) & stateMask))
             (*devices)->ids[(*devices)->count++] = strdup(endpoints[i].field[0]);
-    if (count > 0)
-        state_free(endpoints, count);
+    state_free(endpoints, count);
     return S_OK;
 }
 
@@ -266,8 +248,7 @@ static HRESULT SetEndpointVisibility(object *self, const uint16_t *endpointId, i
         found->field[3] = visible ? "1" : "2";
         result = state_write("endpoints", endpoints, count) == 0 ? S_OK : E_INVALIDARG;
     }
-    if (count > 0)
-        state_free(endpoints, count);
+    state_free(endpoints, count);
     free(id);
     return result;
 }

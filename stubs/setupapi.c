@@ -144,8 +144,7 @@ int CM_Get_Device_ID_Ex(uint32_t devInst, uint16_t *buffer, uint32_t bufferLen, 
         }
         free(id);
     }
-    if (count > 0)
-        state_free(devices, count);
+    state_free(devices, count);
     return result;
 }
 
@@ -188,7 +187,7 @@ int SetupDiDestroyDeviceInfoList(void *set)
     device_set *devices = set;
     if (!devices || set == (void *)-1)
         return fail(ERROR_INVALID_HANDLE);
-    state_free(devices->devices, devices->deviceCount > 0 ? devices->deviceCount : 0);
+    state_free(devices->devices, devices->deviceCount);
     free(devices->members);
     free(devices);
     return 1;
@@ -221,8 +220,7 @@ int SetupDiCallClassInstaller(uint32_t installFunction, void *set, SP_DEVINFO_DA
     int count = state_read("devices", &devices);
     if (count <= device->line || strcmp(devices[device->line].field[0], device->device.field[0]) != 0)
     {
-        if (count > 0)
-            state_free(devices, count);
+        state_free(devices, count);
         return fail(ERROR_INVALID_DATA);
     }
     char **status = &devices[device->line].field[3];

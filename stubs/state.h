@@ -20,6 +20,7 @@ typedef struct
 int state_read(const char *name, record **records);
 /* Writes the records back, fields joined by '|'; returns 0, or -1 with errno set. */
 int state_write(const char *name, const record *records, int count);
+/* Frees what state_read gave, also after a failed read. */
 void state_free(record *records, int count);
 /* 1 while the reboot file exists. */
 int state_reboot(void);
