@@ -52,11 +52,13 @@ namespace CustomControlsNameSpace
                 {
                     // Only lines with exactly four double quotes are read, so keys and values
                     // cannot contain quotes. For "KEY" = "Text"; the key is KEY and the value is
-                    // Text. The first entry for a key wins.
+                    // Text, split at the first equals sign after the key. The first entry for a
+                    // key wins.
                     if (localizableString.Count(f => f == '"') == 4)
                     {
-                        String key = localizableString.Split('=')[0];
-                        String value = localizableString.Split('=')[1];
+                        Int32 equals = localizableString.IndexOf('=', localizableString.IndexOf('"', localizableString.IndexOf('"') + 1));
+                        String key = localizableString.Substring(0, equals);
+                        String value = localizableString.Substring(equals + 1);
                         key = key.Remove(0, key.IndexOf('"') + 1);
                         key = key.Remove(key.IndexOf('"'));
                         value = value.Remove(0, value.IndexOf('"') + 1);
@@ -77,8 +79,9 @@ namespace CustomControlsNameSpace
             {
                 if (englishLocalizableString.Count(f => f == '"') == 4)
                 {
-                    String key = englishLocalizableString.Split('=')[0];
-                    String value = englishLocalizableString.Split('=')[1];
+                    Int32 equals = englishLocalizableString.IndexOf('=', englishLocalizableString.IndexOf('"', englishLocalizableString.IndexOf('"') + 1));
+                    String key = englishLocalizableString.Substring(0, equals);
+                    String value = englishLocalizableString.Substring(equals + 1);
 
                     key = key.Remove(0, key.IndexOf('"') + 1);
                     key = key.Remove(key.IndexOf('"'));

@@ -1,5 +1,7 @@
 using System;
 using System.Globalization;
+using System.Reflection;
+using System.Resources;
 using System.Threading;
 using CustomControlsNameSpace;
 using Xunit;
@@ -19,6 +21,41 @@ namespace Tests.Controls
             finally
             {
                 Thread.CurrentThread.CurrentCulture = saved;
+            }
+        }
+
+        /// <summary>
+        /// The library's resources, with one more line at the end of each string table.
+        /// </summary>
+        private class TablesWithLine : ResourceManager
+        {
+            private readonly string line;
+
+            public TablesWithLine(string line) : base("CustomControlsNameSpace.Properties.Resources", typeof(Localization).Assembly)
+            {
+                this.line = line;
+            }
+
+            public override string GetString(string name)
+            {
+                return base.GetString(name) + "\n" + line;
+            }
+        }
+
+        [Fact]
+        public void TextsAndKeysMayHoldEqualsSigns()
+        {
+            FieldInfo resources = typeof(Localization).Assembly.GetType("CustomControlsNameSpace.Properties.Resources").GetField("resourceMan", BindingFlags.NonPublic | BindingFlags.Static);
+            object saved = resources.GetValue(null);
+            resources.SetValue(null, new TablesWithLine("\"A=B\" = \"1 + 1 = 2\";"));
+            try
+            {
+                Assert.Equal("1 + 1 = 2", Under("en-US").getString("A=B", "default"));
+                Assert.Equal("1 + 1 = 2", Under("es-ES").getString("A=B", "default"));
+            }
+            finally
+            {
+                resources.SetValue(null, saved);
             }
         }
 
