@@ -52,14 +52,12 @@ namespace CustomControlsNameSpace
         public event EventHandler ButtonContainerMouseDown;
 
         /// <summary>
-        /// Raise the ButtonMouseDown event with a Label as sender
+        /// Raise the ButtonContainerMouseDown event
         /// </summary>
         /// <param name="e">The MouseEventArgs</param>
         protected virtual void OnButtonContainerMouseDown(MouseEventArgs e)
         {
-            // Raises ButtonMouseDown with a new Label as sender. Handlers can tell a press on the
-            // margin from a press on the picture, which sends the container itself.
-            ButtonMouseDown?.Invoke(new Label(), e);
+            ButtonContainerMouseDown?.Invoke(this, e);
         }
         // End of OnButtonContainerMouseDown ////////////////////////////////////////////////////////
 

@@ -55,7 +55,8 @@ namespace ControlsExample
             menuButton.LeftMargin = 10;
             menuButton.ButtonMouseEnter += (sender, e) => menuButton.BackColor = Color.Silver;
             menuButton.ButtonMouseLeave += (sender, e) => menuButton.BackColor = Color.LightGray;
-            menuButton.ButtonMouseDown += (sender, e) => status.Text = sender == menuButton ? "Menu button pressed" : "Menu button margin pressed";
+            menuButton.ButtonMouseDown += (sender, e) => status.Text = "Menu button pressed";
+            menuButton.ButtonContainerMouseDown += (sender, e) => status.Text = "Menu button margin pressed";
             groupBox.Controls.Add(menuButton);
 
             CustomPanelRoundBorders roundBorders = new CustomPanelRoundBorders { Location = new Point(300, 180), Size = new Size(130, 100), Color = Color.SteelBlue };

@@ -24,14 +24,15 @@ namespace Tests.Controls
         }
 
         [Fact]
-        public void PictureEventsComeFromTheContainerAndMarginPressesFromALabel()
+        public void PictureEventsAndMarginPressesComeFromTheContainer()
         {
             CustomMenuButtonContainer container = new CustomMenuButtonContainer();
             List<string> raised = new List<string>();
             container.ButtonMouseEnter += (sender, e) => raised.Add("enter " + (sender == container));
             container.ButtonMouseMove += (sender, e) => raised.Add("move " + (sender == container));
             container.ButtonMouseLeave += (sender, e) => raised.Add("leave " + (sender == container));
-            container.ButtonMouseDown += (sender, e) => raised.Add("down " + (sender == container ? "container" : sender.GetType().Name));
+            container.ButtonMouseDown += (sender, e) => raised.Add("down " + (sender == container));
+            container.ButtonContainerMouseDown += (sender, e) => raised.Add("margin down " + (sender == container));
 
             Draw.Raise(container.Box, "OnMouseEnter", EventArgs.Empty);
             Draw.Raise(container.Box, "OnMouseMove", Draw.Left(5, 5));
@@ -39,7 +40,7 @@ namespace Tests.Controls
             Draw.Raise(container.Box, "OnMouseLeave", EventArgs.Empty);
             Draw.Raise(container, "OnMouseDown", Draw.Left(5, 5));
 
-            Assert.Equal(new[] { "enter True", "move True", "down container", "leave True", "down Label" }, raised);
+            Assert.Equal(new[] { "enter True", "move True", "down True", "leave True", "margin down True" }, raised);
         }
     }
 }
