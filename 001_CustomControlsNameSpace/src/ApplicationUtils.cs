@@ -84,6 +84,11 @@ namespace CustomControlsNameSpace
                     }
                 }
             }
+            else if (buffer != IntPtr.Zero)
+            {
+                // An empty name still comes in a buffer that must be freed.
+                WTSFreeMemory(buffer);
+            }
             return username;
         }
 

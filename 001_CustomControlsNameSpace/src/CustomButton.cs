@@ -49,8 +49,10 @@ namespace CustomControlsNameSpace
 
             RectangleF Rect = new RectangleF(0, 0, this.Width, this.Height);
             GraphicsPath GraphPath = GetRoundPath(Rect, radius);
-            // Reassigned on every paint so the clip follows size changes.
+            // Reassigned on every paint so the clip follows size changes; the old region is freed.
+            Region oldRegion = this.Region;
             this.Region = new Region(GraphPath);
+            oldRegion?.Dispose();
 
             // GDI+ draws a zero-width pen one pixel wide.
             using (Pen pen = new Pen(Color.FromArgb(24, 99, 211), borderSize))
@@ -58,6 +60,7 @@ namespace CustomControlsNameSpace
                 pen.Alignment = PenAlignment.Inset;
                 e.Graphics.DrawPath(pen, GraphPath);
             }
+            GraphPath.Dispose();
         }
 
         protected override bool ShowFocusCues

@@ -34,7 +34,10 @@ namespace CustomControlsNameSpace
 
             if (OnMouseOver == true)
             {
-                paintEventArgs.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(255, 228, 228, 228)), bkgrectangle);
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb(255, 228, 228, 228)))
+                {
+                    paintEventArgs.Graphics.FillRectangle(brush, bkgrectangle);
+                }
 
                 if (Checked == true)
                 {

@@ -53,7 +53,10 @@ namespace CustomControlsNameSpace
             // area.
             Rectangle rectangle = new Rectangle(0, 0, Width - 1, Height - 1);
             g.SmoothingMode = SmoothingMode.HighQuality;
-            RoundedRectangle.FillRoundedRectangle(g, new SolidBrush(_fillColor), rectangle, _radius);
+            using (SolidBrush brush = new SolidBrush(_fillColor))
+            {
+                RoundedRectangle.FillRoundedRectangle(g, brush, rectangle, _radius);
+            }
             BackColor = Color.Transparent;
             base.OnPaint(e);
         }

@@ -66,6 +66,7 @@ namespace CustomControlsNameSpace
             SizeF FirstTextSize = graphics.MeasureString(FirstButtonText, Dlg.Font, Dlg.Width, StringFormat.GenericTypographic);
             SizeF SecondTextSize = graphics.MeasureString(SecondButtonText, Dlg.Font, Dlg.Width, StringFormat.GenericTypographic);
             SizeF ThirdTextSize = graphics.MeasureString(ThirdButtonText, Dlg.Font, Dlg.Width, StringFormat.GenericTypographic);
+            graphics.Dispose();
 
             // Width is max(text + 2 × internal padding, minimum). With padding 20 and minimum 100,
             // a 70-pixel caption gives 110 and a 40-pixel caption gives 100.
@@ -207,8 +208,11 @@ namespace CustomControlsNameSpace
                     break;
             }
 
-            // Blocks until the dialog closes.
-            return Dlg.ShowDialog();
+            // Blocks until the dialog closes; the closed dialog is then disposed.
+            using (Dlg)
+            {
+                return Dlg.ShowDialog();
+            }
         }
 
         /// <summary>

@@ -55,6 +55,7 @@ namespace CustomControlsNameSpace
             pth.AddLine(x, y + height, x, y);
             pth.CloseFigure();
             graphics.DrawPath(pen, pth);
+            pth.Dispose();
         }
     }
 }

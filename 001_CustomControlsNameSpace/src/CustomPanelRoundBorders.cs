@@ -21,12 +21,10 @@ namespace CustomControlsNameSpace
             e.Graphics.SmoothingMode = SmoothingMode.HighQuality;
             e.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 
-            if (e.ClipRectangle.X == 0)
+            // The border follows the panel's edges whatever part of it is repainted.
+            using (Pen pen = new Pen(this.Color))
             {
-                if (e.ClipRectangle.Y == 0)
-                {
-                    DrawRoundRect(e.Graphics, new Pen(new SolidBrush(this.Color)), e.ClipRectangle.Left, e.ClipRectangle.Top, e.ClipRectangle.Width - 1, e.ClipRectangle.Height - 1, this.Radius);
-                }
+                DrawRoundRect(e.Graphics, pen, ClientRectangle.Left, ClientRectangle.Top, ClientRectangle.Width - 1, ClientRectangle.Height - 1, this.Radius);
             }
 
             base.OnPaint(e);
@@ -51,6 +49,7 @@ namespace CustomControlsNameSpace
             path.CloseFigure();
 
             graphics.DrawPath(pen, path);
+            path.Dispose();
         }
     }
 }

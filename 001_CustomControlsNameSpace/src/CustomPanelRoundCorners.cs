@@ -19,18 +19,21 @@ namespace CustomControlsNameSpace
             e.Graphics.SmoothingMode = SmoothingMode.HighQuality;
             e.Graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
 
-            // The rounded shape is drawn only when the repaint area starts at the top-left corner;
-            // any other partial repaint fills its clip area as a plain rectangle.
+            // The rounded shape, at the panel's own corners, is drawn only when the repaint area
+            // starts at the top-left corner; any other partial repaint fills its clip area as a
+            // plain rectangle.
+            SolidBrush brush = new SolidBrush(Color);
             if (e.ClipRectangle.X == 0 && e.ClipRectangle.Y == 0)
             {
                 // Width and height are reduced by one so the right and bottom edges stay inside
-                // the area; a 100 by 50 clip gives a shape spanning 0 to 99 and 0 to 49.
-                FillRoundRect(e.Graphics, new SolidBrush(Color), e.ClipRectangle.Left, e.ClipRectangle.Top, e.ClipRectangle.Width - 1, e.ClipRectangle.Height - 1, Radius);
+                // the panel; a 100 by 50 panel gives a shape spanning 0 to 99 and 0 to 49.
+                FillRoundRect(e.Graphics, brush, ClientRectangle.Left, ClientRectangle.Top, ClientRectangle.Width - 1, ClientRectangle.Height - 1, Radius);
             }
             else
             {
-                e.Graphics.FillRectangle(new SolidBrush(Color), e.Graphics.ClipBounds);
+                e.Graphics.FillRectangle(brush, e.Graphics.ClipBounds);
             }
+            brush.Dispose();
             base.OnPaint(e);
         }
 
@@ -52,6 +55,7 @@ namespace CustomControlsNameSpace
             graphicsPath.AddArc(x, y, radius * 2, radius * 2, 180, 90);
             graphicsPath.CloseFigure();
             graphics.FillPath(brush, graphicsPath);
+            graphicsPath.Dispose();
         }
     }
 }

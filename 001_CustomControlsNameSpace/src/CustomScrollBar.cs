@@ -213,6 +213,11 @@ namespace CustomControlsNameSpace
             {
                 components.Dispose();
             }
+            // The hide timer is stopped with the control, so it fires on no disposed control.
+            if (disposing)
+            {
+                StopTimer();
+            }
             base.Dispose(disposing);
         }
 

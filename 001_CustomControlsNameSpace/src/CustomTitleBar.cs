@@ -204,7 +204,7 @@ namespace CustomControlsNameSpace
                                     captionDisplay = temp + "...";
                                 }
                             }
-                            captionSize = (System.Drawing.SizeF)(CreateGraphics().MeasureString(captionDisplay, parentFont, Width, System.Drawing.StringFormat.GenericTypographic));
+                            captionSize = (System.Drawing.SizeF)(e.Graphics.MeasureString(captionDisplay, parentFont, Width, System.Drawing.StringFormat.GenericTypographic));
                         } while ((captionSize.Width > maxCaptionWidth) && ((temp.Length >= 0) && (captionDisplay.Length > 0)));
                         
                     }
