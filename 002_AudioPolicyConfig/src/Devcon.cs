@@ -53,8 +53,7 @@ internal static class Devcon
 		DeviceInfoSetDetail.cbSize = Marshal.SizeOf(typeof(SP_DEVINFO_LIST_DETAIL_DATA));
 		if (!SetupApi.SetupDiGetDeviceInfoListDetail(DeviceInfoSet, ref DeviceInfoSetDetail))
 		{
-			// This early return leaves DeviceInfoSet undestroyed; the callback return below does
-			// the same.
+			SetupApi.SetupDiDestroyDeviceInfoList(DeviceInfoSet);
 			return 2;
 		}
 
@@ -99,6 +98,7 @@ internal static class Devcon
 				{
 					// A nonzero callback result stops the enumeration at once and becomes this
 					// method's exit code.
+					SetupApi.SetupDiDestroyDeviceInfoList(DeviceInfoSet);
 					return query;
 				}
 			}

@@ -60,6 +60,8 @@ namespace AudioPolicyConfig
 			{
 				// Create an instance using NAudio/ComInterop
 				IPolicyConfig policyConfig = (IPolicyConfig)Marshal.GetObjectForIUnknown(ppv);
+				// The wrapper holds its own reference, so the one CoCreateInstance gave is released.
+				Marshal.Release(ppv);
 
 				// We got what we want, policyConfig is the object, we can execute any method
 				hresult = policyConfig.SetEndpointVisibility(pwstrEndpointId, visible);
