@@ -2,7 +2,7 @@
  * Stand-in for Windows' setupapi.dll (libsetupapi.so): the device manager calls that Devcon makes,
  * over the devices file of STUBS_STATE (instance id | hardware ids | compatible ids | status |
  * published inf). A device information set is a snapshot of that file; a DIF_PROPERTYCHANGE call
- * writes the device's new status back. Errors are Windows error codes in errno, which Mono hands to
+ * writes the device's new status back, and a DIF_REMOVE call deletes its line. Errors are Windows error codes in errno, which Mono hands to
  * Marshal.GetLastWin32Error.
  */
 #include "state.h"
@@ -21,7 +21,9 @@
 #define CR_NO_SUCH_DEVNODE 0x0D
 #define CR_BUFFER_SMALL 0x1A
 #define DIGCF_PRESENT 0x2
+#define DIF_REMOVE 0x05
 #define DIF_PROPERTYCHANGE 0x12
+#define DI_REMOVEDEVICE_GLOBAL 1
 #define DICS_ENABLE 1
 #define DICS_DISABLE 2
 #define DICS_PROPCHANGE 3
@@ -35,6 +37,7 @@ typedef struct { uint32_t cbSize; GUID ClassGuid; uint32_t DevInst; void *Reserv
 typedef struct { uint32_t cbSize; GUID ClassGuid; void *RemoteMachineHandle; uint16_t RemoteMachineName[263]; } SP_DEVINFO_LIST_DETAIL_DATA;
 typedef struct { uint32_t cbSize; uint32_t InstallFunction; } SP_CLASSINSTALL_HEADER;
 typedef struct { SP_CLASSINSTALL_HEADER ClassInstallHeader; uint32_t StateChange, Scope, HwProfile; } SP_PROPCHANGE_PARAMS;
+typedef struct { SP_CLASSINSTALL_HEADER ClassInstallHeader; uint32_t Scope, HwProfile; } SP_REMOVEDEVICE_PARAMS;
 typedef struct
 {
     uint32_t cbSize, Flags, FlagsEx;
@@ -44,12 +47,14 @@ typedef struct
     uint16_t DriverPath[260];
 } SP_DEVINSTALL_PARAMS;
 
-/* One device of a set: its line in the devices file, its snapshot and its pending state change. */
+/* One device of a set: its line in the devices file, its snapshot, and its pending state change
+ * or removal. */
 typedef struct
 {
     int line;
     record device;
     uint32_t stateChange;
+    int remove;
 } member;
 
 typedef struct
@@ -94,7 +99,7 @@ void *SetupDiGetClassDevsEx(const GUID *classGuid, const uint16_t *enumerator, v
     set->members = calloc(set->deviceCount ? set->deviceCount : 1, sizeof(member));
     for (int i = 0; i < set->deviceCount; i++)
         if (!(flags & DIGCF_PRESENT) || strcmp(set->devices[i].field[3], "Disconnected") != 0)
-            set->members[set->count++] = (member){ i, set->devices[i], 0 };
+            set->members[set->count++] = (member){ i, set->devices[i], 0, 0 };
     return set;
 }
 
@@ -199,8 +204,12 @@ int SetupDiSetClassInstallParams(void *set, SP_DEVINFO_DATA *data, SP_CLASSINSTA
     if (!device)
         return 0;
     device->stateChange = 0;
+    device->remove = 0;
     if (!params)
         return 1;
+    if (params->cbSize == sizeof(SP_CLASSINSTALL_HEADER) && params->InstallFunction == DIF_REMOVE &&
+        size >= sizeof(SP_REMOVEDEVICE_PARAMS) && ((SP_REMOVEDEVICE_PARAMS *)params)->Scope == DI_REMOVEDEVICE_GLOBAL)
+        return device->remove = 1;
     if (params->cbSize != sizeof(SP_CLASSINSTALL_HEADER) || params->InstallFunction != DIF_PROPERTYCHANGE ||
         size < sizeof(SP_PROPCHANGE_PARAMS))
         return fail(ERROR_INVALID_PARAMETER);
@@ -213,7 +222,7 @@ int SetupDiCallClassInstaller(uint32_t installFunction, void *set, SP_DEVINFO_DA
     member *device = find(set, data);
     if (!device)
         return 0;
-    if (installFunction != DIF_PROPERTYCHANGE)
+    if (installFunction != (device->remove ? DIF_REMOVE : DIF_PROPERTYCHANGE))
         return fail(ERROR_INVALID_PARAMETER);
 
     record *devices;
@@ -224,8 +233,14 @@ int SetupDiCallClassInstaller(uint32_t installFunction, void *set, SP_DEVINFO_DA
         return fail(ERROR_INVALID_DATA);
     }
     char **status = &devices[device->line].field[3];
+    char *removed = devices[device->line].line;
     int ok = 1;
-    if (device->stateChange == DICS_ENABLE)
+    if (device->remove)
+    {
+        memmove(&devices[device->line], &devices[device->line + 1], (count - device->line - 1) * sizeof(record));
+        count--;
+    }
+    else if (device->stateChange == DICS_ENABLE)
         *status = "Started";
     else if (device->stateChange == DICS_DISABLE)
         *status = "Disabled";
@@ -235,6 +250,8 @@ int SetupDiCallClassInstaller(uint32_t installFunction, void *set, SP_DEVINFO_DA
         ok = 0;
     if (ok && state_write("devices", devices, count) != 0)
         ok = 0;
+    if (device->remove)
+        free(removed);
     state_free(devices, count);
     return ok ? 1 : fail(ERROR_INVALID_PARAMETER);
 }

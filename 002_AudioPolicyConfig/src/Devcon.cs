@@ -330,8 +330,7 @@ internal static class Devcon
 	/// <returns>Exit code</returns>
 	public static int Remove()
 	{
-		// control is left at its default 0, so the callback takes its non-enable branch and sends
-		// StateChange 0.
+		// control is left at its default 0, which the callback sends as a DIF_REMOVE request.
 		GenericContext context = new GenericContext();
 		context.reboot = false;
 		context.count = 0;
@@ -854,8 +853,8 @@ internal static class Devcon
 			}
 		}
 
-		// 0 = DRIVER_STATUS_RUNNING
-		return 0;
+		// No status line, as when the device is not present or pnputil failed: unknown
+		return -1;
 	}
 
 	/// <summary>
@@ -869,6 +868,7 @@ internal static class Devcon
 	private static int ControlCallback(IntPtr Devs, SP_DEVINFO_DATA DevInfo, uint Index, ref GenericContext Context)
 	{
 		SP_PROPCHANGE_PARAMS propChange = new SP_PROPCHANGE_PARAMS();
+		SP_REMOVEDEVICE_PARAMS removeDevice = new SP_REMOVEDEVICE_PARAMS();
 		SP_DEVINSTALL_PARAMS devInstall = new SP_DEVINSTALL_PARAMS();
 
 		// 1 = DICS_ENABLE, 18 = DIF_PROPERTYCHANGE
@@ -894,6 +894,14 @@ internal static class Devcon
 			propChange.Scope = 2;
 			propChange.HwProfile = 0;
 		}
+		else if (Context.control == 0)
+		{
+			// 5 = DIF_REMOVE, from every hardware profile (1 = DI_REMOVEDEVICE_GLOBAL)
+			removeDevice.ClassInstallHeader.cbSize = Marshal.SizeOf(typeof(SP_CLASSINSTALL_HEADER));
+			removeDevice.ClassInstallHeader.InstallFunction = 5u;
+			removeDevice.Scope = 1;
+			removeDevice.HwProfile = 0;
+		}
 		else
 		{
 			propChange.ClassInstallHeader.cbSize = Marshal.SizeOf(typeof(SP_CLASSINSTALL_HEADER));
@@ -905,8 +913,10 @@ internal static class Devcon
 
 		// Both the set and the call must succeed; a failure only records "Fail" and still returns
 		// 0, so enumeration continues.
-		if (!SetupApi.SetupDiSetClassInstallParams(Devs, ref DevInfo, ref propChange.ClassInstallHeader, Marshal.SizeOf<SP_PROPCHANGE_PARAMS>(propChange))
-			|| !SetupApi.SetupDiCallClassInstaller(18u, Devs, ref DevInfo))
+		bool paramsSet = Context.control == 0
+			? SetupApi.SetupDiSetClassInstallParams(Devs, ref DevInfo, ref removeDevice.ClassInstallHeader, Marshal.SizeOf<SP_REMOVEDEVICE_PARAMS>(removeDevice))
+			: SetupApi.SetupDiSetClassInstallParams(Devs, ref DevInfo, ref propChange.ClassInstallHeader, Marshal.SizeOf<SP_PROPCHANGE_PARAMS>(propChange));
+		if (!paramsSet || !SetupApi.SetupDiCallClassInstaller(Context.control == 0 ? 5u : 18u, Devs, ref DevInfo))
 		{
 			Context.strFail = "Fail".ToCharArray();
 		}

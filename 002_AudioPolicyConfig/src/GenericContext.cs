@@ -6,7 +6,8 @@ using System;
 internal struct GenericContext
 {
 	/// <summary>
-	/// DICS_ state change to apply: 1 enable, 2 disable, 3 property change (restart)
+	/// DICS_ state change to apply: 1 enable, 2 disable, 3 property change (restart); 0 removes
+	/// the device
 	/// </summary>
 	public uint control;
 

@@ -56,7 +56,7 @@ internal static class SetupApi
 	public static extern bool SetupDiSetClassInstallParams(IntPtr DeviceInfoSet, ref SP_DEVINFO_DATA DeviceInfoData, ref SP_CLASSINSTALL_HEADER ClassInstallParams, int ClassInstallParamsSize);
 
 	/// <summary>
-	/// Calls the class installer with the given DIF_ function (DIF_PROPERTYCHANGE = 18)
+	/// Calls the class installer with the given DIF_ function (DIF_REMOVE = 5, DIF_PROPERTYCHANGE = 18)
 	/// </summary>
 	[DllImport("setupapi.dll", SetLastError = true, CharSet = CharSet.Unicode)]
 	public static extern bool SetupDiCallClassInstaller(uint InstallFunction, IntPtr DeviceInfoSet, ref SP_DEVINFO_DATA DeviceInfoData);
@@ -120,6 +120,17 @@ internal struct SP_PROPCHANGE_PARAMS
 {
 	public SP_CLASSINSTALL_HEADER ClassInstallHeader;
 	public uint StateChange;
+	public uint Scope;
+	public uint HwProfile;
+}
+
+/// <summary>
+/// DIF_REMOVE parameters: the DI_REMOVEDEVICE_ scope and its hardware profile
+/// </summary>
+[StructLayout(LayoutKind.Sequential)]
+internal struct SP_REMOVEDEVICE_PARAMS
+{
+	public SP_CLASSINSTALL_HEADER ClassInstallHeader;
 	public uint Scope;
 	public uint HwProfile;
 }

@@ -66,12 +66,13 @@ namespace Tests.Drivers
         }
 
         [Fact]
-        public void RemoveSendsAStateChangeTheInstallerRefuses()
+        public void RemoveDeletesOnlyTheVirtualDeviceWhoseStatusIsThenUnknown()
         {
-            using (StubState state = new StubState(StubState.Device))
+            using (StubState state = new StubState(StubState.Device, StubState.OtherDevice))
             {
                 Assert.Equal(0, Devcon.Remove());
-                Assert.Equal(new[] { StubState.Device }, state.Read("devices"));
+                Assert.Equal(new[] { StubState.OtherDevice.TrimEnd('|') }, state.Read("devices"));
+                Assert.Equal(-1, Devcon.GetStatus(state.Log.Add, true));
             }
         }
 
