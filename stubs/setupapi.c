@@ -2,8 +2,8 @@
  * Stand-in for Windows' setupapi.dll (libsetupapi.so): the device manager calls that Devcon makes,
  * over the devices file of STUBS_STATE (instance id | hardware ids | compatible ids | status |
  * published inf). A device information set is a snapshot of that file; a DIF_PROPERTYCHANGE call
- * writes the device's new status back, and a DIF_REMOVE call deletes its line. Errors are Windows error codes in errno, which Mono hands to
- * Marshal.GetLastWin32Error.
+ * writes the device's new status back, and a DIF_REMOVE call deletes its line. Errors are Windows
+ * error codes in errno, which Mono hands to Marshal.GetLastWin32Error.
  */
 #include "state.h"
 
@@ -227,17 +227,21 @@ int SetupDiCallClassInstaller(uint32_t installFunction, void *set, SP_DEVINFO_DA
 
     record *devices;
     int count = state_read("devices", &devices);
-    if (count <= device->line || strcmp(devices[device->line].field[0], device->device.field[0]) != 0)
+    /* Found by instance id, as an earlier removal moves the lines after it. */
+    int line = 0;
+    while (line < count && strcmp(devices[line].field[0], device->device.field[0]) != 0)
+        line++;
+    if (line >= count)
     {
         state_free(devices, count);
         return fail(ERROR_INVALID_DATA);
     }
-    char **status = &devices[device->line].field[3];
-    char *removed = devices[device->line].line;
+    char **status = &devices[line].field[3];
+    char *removed = devices[line].line;
     int ok = 1;
     if (device->remove)
     {
-        memmove(&devices[device->line], &devices[device->line + 1], (count - device->line - 1) * sizeof(record));
+        memmove(&devices[line], &devices[line + 1], (count - line - 1) * sizeof(record));
         count--;
     }
     else if (device->stateChange == DICS_ENABLE)

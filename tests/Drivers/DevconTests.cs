@@ -68,7 +68,7 @@ namespace Tests.Drivers
         [Fact]
         public void RemoveDeletesOnlyTheVirtualDeviceWhoseStatusIsThenUnknown()
         {
-            using (StubState state = new StubState(StubState.Device, StubState.OtherDevice))
+            using (StubState state = new StubState(StubState.Device, StubState.OtherDevice, StubState.Device.Replace(@"\0000", @"\0001")))
             {
                 Assert.Equal(0, Devcon.Remove());
                 Assert.Equal(new[] { StubState.OtherDevice.TrimEnd('|') }, state.Read("devices"));
