@@ -67,7 +67,6 @@ internal static class Devcon
 			// The buffer is sized MAX_DEVICE_ID_LEN characters, matching the length passed to
 			// CM_Get_Device_ID_Ex.
 			char[] Instance = new char[Cfgmgr.MAX_DEVICE_ID_LEN];
-			string[] HardwareIds = null;
 
 			// retrieve the device Instance String
 			if (Cfgmgr.CM_Get_Device_ID_Ex(DeviceInfoData.DevInst,
@@ -79,12 +78,12 @@ internal static class Devcon
 			}
 
 			// match class (1 = SPDRP_HARDWAREID, 2 = SPDRP_COMPATIBLEIDS)
-			string[] hIds = GetDevMultiSz(DeviceInfoSet, ref DeviceInfoData, 1u);
-			HardwareIds = GetDevMultiSz(DeviceInfoSet, ref DeviceInfoData, 2u);
+			string[] HardwareIds = GetDevMultiSz(DeviceInfoSet, ref DeviceInfoData, 1u);
+			string[] CompatibleIds = GetDevMultiSz(DeviceInfoSet, ref DeviceInfoData, 2u);
 
 			// A device matches when devId equals any hardware id or any compatible id; the match
 			// is exact and takes no wildcards.
-			if (WildCompareHwIds(hIds, devId) || WildCompareHwIds(HardwareIds, devId))
+			if (CompareHwIds(HardwareIds, devId) || CompareHwIds(CompatibleIds, devId))
 			{
 				Found = true;
 			}
@@ -121,15 +120,15 @@ internal static class Devcon
 		uint regDataType;
 		// Starting buffer size in bytes; 8192 bytes holds 4096 UTF-16 chars, plus 2 spare for the
 		// double terminator.
-		uint requiredStorageAlreadyCleared = 8192;
+		uint bufferSize = 8192;
 		uint szChars;
 
-		char[] buffer = new char[(requiredStorageAlreadyCleared / 2) + 2];
+		char[] buffer = new char[(bufferSize / 2) + 2];
 
 		try
 		{
 			//Get the size of buffer
-			while (!SetupApi.SetupDiGetDeviceRegistryProperty(devs, ref devInfo, (UInt32) prop, out regDataType, buffer, requiredStorageAlreadyCleared, out reqSz))
+			while (!SetupApi.SetupDiGetDeviceRegistryProperty(devs, ref devInfo, prop, out regDataType, buffer, bufferSize, out reqSz))
 			{
 				//ERROR_INSUFFICIENT_BUFFER
 				if (Marshal.GetLastWin32Error() != 122)
@@ -148,10 +147,10 @@ internal static class Devcon
 
 				// if the buffer wasn't large enough, likely because we didn't allocate enough space
 				// for the array of PWSTR strings, realloc the buffer, heap correcting the size of the buffer
-				requiredStorageAlreadyCleared = reqSz;
+				bufferSize = reqSz;
 				// Reallocated to the reported size, e.g. reqSz 10000 bytes gives 5000 + 2 chars,
 				// and the call is retried.
-				buffer = new char[(requiredStorageAlreadyCleared / 2) + 2];
+				buffer = new char[(bufferSize / 2) + 2];
 			}
 
 			//double null termination
@@ -172,7 +171,7 @@ internal static class Devcon
 	/// <summary>
 	/// Gets a multi index string array
 	/// </summary>
-	/// <param name="multiSz">multiSz int</param>
+	/// <param name="multiSz">Strings, each ended by a null, the list ended by an empty one</param>
 	/// <param name="szChars">Size of MultiSz</param>
 	/// <returns></returns>
 	private static string[] GetMultiSzIndexArray(char[] multiSz, int szChars)
@@ -183,13 +182,12 @@ internal static class Devcon
 		}
 		// Temporary list to store the strings
 		List<string> multi_sz_list = new List<string>();
-		char[] multiStr = multiSz;
 		int currentIndex = 0;
 
 		while (true)
 		{
 			// Convert char to bytes. Need two bytes because of unicode
-			byte[] bytes = Encoding.Unicode.GetBytes(multiStr);
+			byte[] bytes = Encoding.Unicode.GetBytes(multiSz);
 			int z = 0;
 
 			// Scans from currentIndex for the next UTF-16 null, bounded by szChars so it never
@@ -225,7 +223,7 @@ internal static class Devcon
 	/// <param name="ids">Ids to scan</param>
 	/// <param name="MatchEntry">Id we're matching</param>
 	/// <returns></returns>
-	private static bool WildCompareHwIds(string[] ids, string MatchEntry)
+	private static bool CompareHwIds(string[] ids, string MatchEntry)
 	{
 
 		// A null list, meaning the property was missing or unreadable, never matches.
@@ -289,7 +287,7 @@ internal static class Devcon
 		context.strSuccess = new char[80];
 		context.strSuccess[0] = '\0';
 
-		int query = EnumerateDevices(2u, deviceId, new CallbackFunc(ControlCallback), ref context);
+		int query = EnumerateDevices(2u, deviceId, ControlCallback, ref context);
 		if (context.reboot)
 		{
 			return 1;
@@ -376,7 +374,7 @@ internal static class Devcon
 			}
 
 			// check that the file exists and can be accessed
-			FileAttributes attributes = File.GetAttributes(fullInfPath);
+			File.GetAttributes(fullInfPath);
 		}
 		catch (Exception)
 		{
@@ -532,7 +530,7 @@ internal static class Devcon
 		// validate full path
 		try
 		{
-			fullInfPath = System.IO.Path.GetFullPath(infPath);
+			fullInfPath = Path.GetFullPath(infPath);
 
 			// check for path being too long
 			if (fullInfPath.Length >= 260)
@@ -541,7 +539,7 @@ internal static class Devcon
 			}
 
 			// check that the file exists and can be accessed
-			FileAttributes attributes = File.GetAttributes(fullInfPath);
+			File.GetAttributes(fullInfPath);
 
 		}
 		catch (Exception ex)

@@ -123,7 +123,7 @@ internal static class DriversGenericMethods
 	/// Some pretty reliable sources;
 	/// using AudioPolicyConfig from https://stackoverflow.com/questions/72019425/get-property-value-of-endpoint-audio-device-in-c-sharp
 	/// </summary>
-	/// <param name="force">If true, it'll force the disable method even if the device is not being used</param>
+	/// <param name="forceDisable">If true, it'll force the disable method even if the device is not being used</param>
 	public static void DisableAudioDevices(Action<string> logFn, bool forceDisable = false)
 	{
 		// Starting at 1. Which is DataFlow.Capture, 0 is DataFlow.Render
@@ -135,24 +135,23 @@ internal static class DriversGenericMethods
 				
 				if (device != null)
 				{
-					// Despite the name, wasMuted is true while the endpoint is playing audio.
-					bool wasMuted = AudioMgmt.IsPlayingAudio(device, logFn);
+					bool isPlaying = AudioMgmt.IsPlayingAudio(device, logFn);
 					
 					// Endpoints not in use are hidden only when forceDisable is set.
-					if (wasMuted || forceDisable)
+					if (isPlaying || forceDisable)
 					{
 						logFn("[DisableAudioDevices] " + (flow == DataFlow.Capture ? "Capture" : "Render") + " device is in use; proceed with setting the visibility to false");
 						AudioPolicyConfig.Client.SetEndpointVisibility(device.ID, false);
 					}
 
 					// give it a few seconds before we check again
-					for (var i = 0; i < 3 && wasMuted; ++i)
+					for (var i = 0; i < 3 && isPlaying; ++i)
 					{
-						wasMuted = AudioMgmt.IsPlayingAudio(device, logFn);
+						isPlaying = AudioMgmt.IsPlayingAudio(device, logFn);
 						Thread.Sleep(1000);
 					}
 
-					if (wasMuted)
+					if (isPlaying)
 					{
 						logFn("[DisableAudioDevices] The " + (flow == DataFlow.Render ? "Render" : "Capture") + " device is still in use. A system reboot might be required. We will see the result from devcon");
 					}
