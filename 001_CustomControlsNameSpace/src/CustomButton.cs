@@ -22,17 +22,16 @@ namespace CustomControlsNameSpace
         private GraphicsPath GetRoundPath(RectangleF Rect, int radius)
         {
             float r2 = radius / 2f;
-            float x = 0f;
 
             GraphicsPath GraphPath = new GraphicsPath();
-            GraphPath.AddArc(Rect.X + x, Rect.Y + x, radius, radius, 180, 90);
-            GraphPath.AddLine(Rect.X + r2 + x, Rect.Y + x, Rect.Width - r2 - x, Rect.Y + x);
-            GraphPath.AddArc(Rect.X + Rect.Width - radius - x, Rect.Y + x, radius, radius, 270, 90);
-            GraphPath.AddLine(Rect.Width - x, Rect.Y + r2, Rect.Width - x, Rect.Height - r2 - x);
-            GraphPath.AddArc(Rect.X + Rect.Width - radius - x, Rect.Y + Rect.Height - radius - x, radius, radius, 0, 90);
-            GraphPath.AddLine(Rect.Width - r2 - x, Rect.Height - x, Rect.X + r2 - x, Rect.Height - x);
-            GraphPath.AddArc(Rect.X + x, Rect.Y + Rect.Height - radius - x, radius, radius, 90, 90);
-            GraphPath.AddLine(Rect.X + x, Rect.Height - r2 - x, Rect.X + x, Rect.Y + r2 + x);
+            GraphPath.AddArc(Rect.X, Rect.Y, radius, radius, 180, 90);
+            GraphPath.AddLine(Rect.X + r2, Rect.Y, Rect.Width - r2, Rect.Y);
+            GraphPath.AddArc(Rect.X + Rect.Width - radius, Rect.Y, radius, radius, 270, 90);
+            GraphPath.AddLine(Rect.Width, Rect.Y + r2, Rect.Width, Rect.Height - r2);
+            GraphPath.AddArc(Rect.X + Rect.Width - radius, Rect.Y + Rect.Height - radius, radius, radius, 0, 90);
+            GraphPath.AddLine(Rect.Width - r2, Rect.Height, Rect.X + r2, Rect.Height);
+            GraphPath.AddArc(Rect.X, Rect.Y + Rect.Height - radius, radius, radius, 90, 90);
+            GraphPath.AddLine(Rect.X, Rect.Height - r2, Rect.X, Rect.Y + r2);
             GraphPath.CloseFigure();
             return GraphPath;
         }

@@ -22,27 +22,27 @@ namespace CustomControlsNameSpace
             // hides the standard frame and caption text before the outline is drawn.
             System.Windows.Forms.GroupBoxRenderer.DrawParentBackground(e.Graphics, ClientRectangle, this);
             int RoundValue = 10;
-            using (GraphicsPath GRectangle = GetRoundRectagle(ClientRectangle, RoundValue))
+            using (GraphicsPath GRectangle = GetRoundRectangle(ClientRectangle, RoundValue))
             {
                 e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
-                using (Pen RectangleDesigner = new Pen(Color.FromArgb(255, 217, 217, 217)))
+                using (Pen pen = new Pen(Color.FromArgb(255, 217, 217, 217)))
                 {
-                    e.Graphics.DrawPath(RectangleDesigner, GRectangle); 
+                    e.Graphics.DrawPath(pen, GRectangle); 
                 }
             }
         }
         /// <summary>
-        /// Arcs use radio as their bounding square, so corners curve over radio/2 pixels. The -1
+        /// Arcs use radius as their bounding square, so corners curve over radius/2 pixels. The -1
         /// keeps the right and bottom edges inside the client area. CloseAllFigures joins the arcs
         /// with straight edges.
         /// </summary>
-        private GraphicsPath GetRoundRectagle(Rectangle Rectangle, int radio)
+        private GraphicsPath GetRoundRectangle(Rectangle Rectangle, int radius)
         {
             GraphicsPath path = new GraphicsPath();
-            path.AddArc(Rectangle.X, Rectangle.Y, radio, radio, 180, 90);
-            path.AddArc(Rectangle.X + Rectangle.Width - radio - 1, Rectangle.Y, radio, radio, 270, 90);
-            path.AddArc(Rectangle.X + Rectangle.Width - radio - 1, Rectangle.Y + Rectangle.Height - radio - 1, radio, radio, 0, 90);
-            path.AddArc(Rectangle.X, Rectangle.Y + Rectangle.Height - radio - 1, radio, radio, 90, 90);
+            path.AddArc(Rectangle.X, Rectangle.Y, radius, radius, 180, 90);
+            path.AddArc(Rectangle.X + Rectangle.Width - radius - 1, Rectangle.Y, radius, radius, 270, 90);
+            path.AddArc(Rectangle.X + Rectangle.Width - radius - 1, Rectangle.Y + Rectangle.Height - radius - 1, radius, radius, 0, 90);
+            path.AddArc(Rectangle.X, Rectangle.Y + Rectangle.Height - radius - 1, radius, radius, 90, 90);
             path.CloseAllFigures();
             return path;
         }

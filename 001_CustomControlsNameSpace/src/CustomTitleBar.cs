@@ -59,11 +59,11 @@ namespace CustomControlsNameSpace
             TitleBarCloseEvent?.Invoke(this, e);
         }
         /// <summary>
-        /// captureCentered chooses between a caption centred on the bar and one left-aligned and
+        /// captionCentered chooses between a caption centred on the bar and one left-aligned and
         /// shortened with "..." to fit. The buttons show inactive images until FormActivated is
         /// called.
         /// </summary>
-        public CustomTitleBar(int width, string caption, VisibleButtons visibleButtons, bool captureCentered = true)
+        public CustomTitleBar(int width, string caption, VisibleButtons visibleButtons, bool captionCentered = true)
         {
             InitializeComponent();
             Width = width;
@@ -75,7 +75,7 @@ namespace CustomControlsNameSpace
             // The bar stretches with the host's width. The buttons are anchored right, so they
             // follow the right edge.
             Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            isCaptionCentered = captureCentered;
+            isCaptionCentered = captionCentered;
             currentVisibleButtons = visibleButtons;
 
             switch (visibleButtons)
@@ -165,47 +165,46 @@ namespace CustomControlsNameSpace
                     int maxCaptionWidth = Width - 189;
                     if (captionSize.Width > maxCaptionWidth)
                     {
-                        string temp = captionDisplay;
-                        string preffix = "";
+                        string baseText = captionDisplay;
+                        string suffix = "";
                         // A localized state in parentheses, such as " (Pause)", is kept whole and
                         // only the text before it is shortened. For example, "Long title (Pause)"
                         // becomes "Long ti... (Pause)".
                         if (captionDisplay.IndexOf(" (" + ApplicationUtils.localization.getString("SHARINGWINDOW_TITLESTATE", "Pause") + ")") >= 0)
                         {
-                            preffix = " (" + ApplicationUtils.localization.getString("SHARINGWINDOW_TITLESTATE", "Pause") + ")";
-                            temp = temp.Replace(preffix, "");
+                            suffix = " (" + ApplicationUtils.localization.getString("SHARINGWINDOW_TITLESTATE", "Pause") + ")";
+                            baseText = baseText.Replace(suffix, "");
                         }
                         else if (captionDisplay.IndexOf(" (" + ApplicationUtils.localization.getString("PRESENTERWINDOW_TITLESTATE", "Pause") + ")") >= 0)
                         {
-                            preffix = " (" + ApplicationUtils.localization.getString("PRESENTERWINDOW_TITLESTATE", "Pause") + ")";
-                            temp = temp.Replace(preffix, "");
+                            suffix = " (" + ApplicationUtils.localization.getString("PRESENTERWINDOW_TITLESTATE", "Pause") + ")";
+                            baseText = baseText.Replace(suffix, "");
                         }
                         // Each pass drops one more character and measures again. Once the base
                         // text is used up, characters and dots are stripped from the displayed
                         // text itself. The loop stops when the text fits or nothing is left.
                         do
                         {
-                            if (temp.Length == 0)
+                            if (baseText.Length == 0)
                             {
                                 captionDisplay = captionDisplay.Remove(captionDisplay.Length - 1);
                                 captionDisplay = captionDisplay.Replace("...", "");
                                 captionDisplay = captionDisplay.Replace(".", "");
-                                captionDisplay = captionDisplay.Replace(".", "");
                             }
                             else
                             {
-                                temp = temp.Remove(temp.Length - 1);
-                                if (!preffix.Equals(""))
+                                baseText = baseText.Remove(baseText.Length - 1);
+                                if (!suffix.Equals(""))
                                 {
-                                    captionDisplay = temp + "..." + preffix;
+                                    captionDisplay = baseText + "..." + suffix;
                                 }
                                 else
                                 {
-                                    captionDisplay = temp + "...";
+                                    captionDisplay = baseText + "...";
                                 }
                             }
-                            captionSize = (System.Drawing.SizeF)(e.Graphics.MeasureString(captionDisplay, parentFont, Width, System.Drawing.StringFormat.GenericTypographic));
-                        } while ((captionSize.Width > maxCaptionWidth) && ((temp.Length >= 0) && (captionDisplay.Length > 0)));
+                            captionSize = e.Graphics.MeasureString(captionDisplay, parentFont, Width, System.Drawing.StringFormat.GenericTypographic);
+                        } while ((captionSize.Width > maxCaptionWidth) && ((baseText.Length >= 0) && (captionDisplay.Length > 0)));
                         
                     }
 
